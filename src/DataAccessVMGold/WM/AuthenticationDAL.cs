@@ -1270,7 +1270,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.WM
 
                 if (Convert.ToBoolean(arrParams[2].Value))
                 {
-                    objLoginRespInfo.GrouID = Convert.ToInt32(arrParams[2].Value);
+                    objLoginRespInfo.GrouID = Convert.ToInt32(arrParams[0].Value);
                     objLoginRespInfo.ModiOn = Convert.ToDateTime(arrParams[3].Value);
                     if(arrParams[6].Value.ToString()!="" && arrParams[6].Value.ToString()!=null)
                     {
