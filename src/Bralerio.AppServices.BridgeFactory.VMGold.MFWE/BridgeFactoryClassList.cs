@@ -1,0 +1,9 @@
+using System;
+
+namespace Bralerio.AppServices.BridgeFactory.VMGold.MFWE
+{
+    public enum BridgeFactoryClassList
+    {
+        COMMON
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Bralerio.AppServices.Info.VMGold.WM
+{
+    public class BaseInfo
+    {
+        public BaseInfo()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+
+namespace Bralerio.AppServices.Info.VMGold.WM
+{
+    public class LoginRespInfo
+    {
+        public bool Valid { get; set; }
+        public bool IsInsurance { get; set; }
+        public int ISEnterprise { get; set; }
+        public int BuyNow { get; set; }
+        public int WMPRO { get; set; }
+        public int GrouID { get; set; }
+        public int LogoBatchSize { get; set; }
+        public int LogoPart { get; set; }
+        public DateTime ModiOn { get; set; }
+        public DateTime StartDate { get; set; }
+        public DateTime SubscriptionDetails { get; set; }
+        public DateTime LastLoginDate { get; set; }
+        public byte[] SplashLogo { get; set; }
+        public byte[] HomeLogo { get; set; }
+        public byte[] InnerPageLogo { get; set; }
+        public byte[] Bannerlogo { get; set; }
+        public byte[] My_Wealth { get; set; }
+        public byte[] My_Insurance { get; set; }
+        public byte[] Explore_MF { get; set; }
+        public byte[] Transaction_MF { get; set; }
+        public byte[] Buy_MF { get; set; }
+        public byte[] Transaction_MFbig { get; set; }
+        public byte[] Buy_MFbig { get; set; }
+        public byte[] Transaction_MFsmall { get; set; }
+        public byte[] Buy_MFsmall { get; set; }
+        public byte[] My_Document { get; set; }
+        public byte[] Request_service { get; set; }
+        public byte[] Intimate_claim { get; set; }
+        public byte[] Health_Insurance { get; set; }
+        public byte[] Motor_Insurance { get; set; }
+        public byte[] Tools_cal { get; set; }
+        public byte[] Banner { get; set; }
+        public byte[] Recommended_Fund { get; set; }
+        public byte[] Insurance_Summary { get; set; }
+        public byte[] Cash_Flow { get; set; }
+        public byte[] Premium_Calendar { get; set; }
+        public byte[] Goal_Tracking { get; set; }
+        public byte[] AlphaNiti { get; set; }
+        public byte[] Stockal { get; set; }
+        public byte[] HealthCheckUp { get; set; }
+        public byte[] Tools_cal_1 { get; set; }
+        public byte[] Tools_cal_2 { get; set; }
+        public byte[] Tools_cal_3 { get; set; }
+        public byte[] Tools_cal_4 { get; set; }
+        public byte[] Tools_cal_5 { get; set; }
+        public byte[] Tools_cal_6 { get; set; }
+        public byte[] Tools_cal_7 { get; set; }
+        public byte[] Tools_cal_8 { get; set; }
+        public byte[] Tools_cal_9 { get; set; }
+        public byte[] Tools_cal_10 { get; set; }
+        public byte[] Upcoming_Event { get; set; }
+        public byte[] OutStanding_Event { get; set; }
+        public byte[] Messege { get; set; }
+        public string Status { get; set; }
+        public string ResponseError { get; set; }
+        public string IFADetails { get; set; }
+        public string MobileNumber { get; set; }
+        public string SubMobiNo { get; set; }
+        public string EmailID { get; set; }
+        public string MarqueeText { get; set; }
+        public string isAdvanceNL { get; set; }
+        public string AllowRedeem { get; set; }
+        public string IsCashFlow { get; set; }
+        public string WebsiteLink { get; set; }
+        public string WEDomain { get; set; }
+        public string ThemeType { get; set; }
+        public string SIPCalcIDs { get; set; }
+        public string HomePageHtml { get; set; }
+        public string PasswordAccess { get; set; }
+        public string BannerLink { get; set; }
+        public string MobiWidgIDs { get; set; }
+        public string PlayStoreLink { get; set; }
+        public string AppStoreLink { get; set; }
+        public string IFAName { get; set; }
+        public string IsActiveOnboarding { get; set; }
+        public string WMPROMessage { get; set; }
+        public string IsAllow { get; set; }
+        public string IsMobiAccess { get; set; }
+        public string AndroidVersionNo { get; set; }
+        public string IOSVersionNo { get; set; }
+        public string AddOnPerApp { get; set; }
+        public string RMName { get; set; }
+        public string RMMobile { get; set; }
+        public string RMEmail { get; set; }
+        public string LogoChunkData { get; set; }
+    }
+}
