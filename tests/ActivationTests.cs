@@ -83,10 +83,12 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.WM.Tests
             Assert.Null(resp.Tools_cal_1);
         }
 
-        [Fact]
-        public void AnUnknownMobileNumberIsNotActivated()
+        [Theory]
+        [InlineData("9899999999", null)]
+        [InlineData("999", "Corporate")]
+        public void AnUnknownMobileNumberOrIFAIDIsNotActivated(string activationCode, string advisorflag)
         {
-            LoginRespInfo resp = Activate("9899999999");
+            LoginRespInfo resp = Activate(activationCode, advisorflag);
 
             Assert.Equal("", resp.IFADetails);
             Assert.False(resp.Valid);
