@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Xml.Linq;
 using Bralerio.Shared.DataAccess;
 
 namespace Bralerio.AppServices.WebServiceBridge.VMGold.WM
@@ -13,7 +11,7 @@ namespace Bralerio.AppServices.WebServiceBridge.VMGold.WM
             string ifaID = ifaDetails.Split('~')[0];
             string configFilePath = System.Configuration.ConfigurationManager.AppSettings["ConfigFilePath"];
             // An IFAID with no data source of its own is looked up in the admin database, which then answers no row.
-            if (!XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, configFilePath)).Root.Elements("add").Any(e => (string)e.Attribute("key") == ifaID))
+            if (!DataLib.FindSources(ifaID, configFilePath).Any())
                 ifaID = System.Configuration.ConfigurationManager.AppSettings["DBSourceKey"];
             return new DataLib(ifaID, configFilePath);
         }

@@ -2,6 +2,7 @@
 // run on these machines and MariaDB stands in for it. SQL Server names a procedure database.owner.procedure;
 // MariaDB has no owner level, so the middle part of a three-part name is dropped. That is the only rewrite.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -17,9 +18,13 @@ namespace Bralerio.Shared.DataAccess
 
         public DataLib(string sourceKey, string configFilePath)
         {
+            connectionString = (string)FindSources(sourceKey, configFilePath).First().Attribute("connectionString");
+        }
+
+        public static IEnumerable<XElement> FindSources(string sourceKey, string configFilePath)
+        {
             string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, configFilePath);
-            XElement source = XDocument.Load(filePath).Root.Elements("add").First(e => (string)e.Attribute("key") == sourceKey);
-            connectionString = (string)source.Attribute("connectionString");
+            return XDocument.Load(filePath).Root.Elements("add").Where(e => (string)e.Attribute("key") == sourceKey);
         }
 
         public DataSet ExecuteDataset(CommandType commandType, string commandText, IDbDataParameter[] commandParameters)
