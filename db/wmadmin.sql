@@ -20,7 +20,7 @@ CREATE TABLE IFAMaster (
   IsCashFlow BOOLEAN,
   EcrMagiURL VARCHAR(200),
   WEDomaNameFUll VARCHAR(200),
-  ModiOn DATETIME NOT NULL,
+  ModiOn DATETIME,
   IsInsu BOOLEAN NOT NULL,
   ThemeType INT,
   SIPCalcIDs VARCHAR(500),
@@ -95,7 +95,8 @@ END //
 
 DELIMITER ;
 
--- Sample data. IFADBName is Security.Encrypt256(EmaiID, database name): WMIFA101 and WMIFA102.
+-- Sample data. IFADBName is Security.Encrypt256(EmaiID, database name): WMIFA101, WMIFA102 and WMIFA103.
+-- Advisor 103 has no database of its own and no modified date.
 INSERT INTO IFAMaster VALUES
  (101, 'Asha Mehta Wealth', 'advisor101@example.com', 'fD5PIzETBuXBFIDs4i2ohA==', '9800000101', '9800000111',
   'support@ashamehta.example', 'Markets are open', UNHEX(REPEAT('89504E470D0A1A0A', 625)), UNHEX(REPEAT('FFD8FFE0', 100)),
@@ -105,7 +106,10 @@ INSERT INTO IFAMaster VALUES
  (102, 'Northwind Advisory', 'corporate102@example.com', 'oumoORqqb5A87+eV6oRsZA==', '9800000102', NULL,
   'desk@northwind.example', NULL, UNHEX(REPEAT('0102', 300)), NULL, UNHEX(REPEAT('0A0B', 50)), NULL, NULL, '0', '0', FALSE,
   'https://northwind.example/app', 'northwind.example', '2026-10-05 09:30:00', FALSE, 2, 'tc2', 'ws1', NULL, 'N',
-  'https://play.example/northwind', NULL, '1', 1, 0, 0, NULL);
+  'https://play.example/northwind', NULL, '1', 1, 0, 0, NULL),
+ (103, 'Kiran Rao Finance', 'advisor103@example.com', 'Mhkfixr43+MEfsMjNLM91Q==', '9800000103', NULL, NULL, NULL, UNHEX('89504E47'),
+  NULL, NULL, NULL, NULL, '0', '0', FALSE, NULL, 'kiranrao.example', NULL, FALSE, 1, 'tc1', 'wb1', NULL, 'N', NULL, NULL,
+  '0', 0, 0, NULL, NULL);
 
 INSERT INTO IFALicense VALUES (101, 'GOLD', '2025-04-01'), (102, 'ENTERPRISE', '2024-07-01');
 INSERT INTO IFAAddon VALUES (101, 5), (101, 30), (102, 12);

@@ -94,6 +94,18 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.WM.Tests
             Assert.False(resp.Valid);
         }
 
+        [Theory]
+        [InlineData("9800000103", null)]
+        [InlineData("103", "Corporate")]
+        public void AnAdvisorWithoutAModifiedDateIsActivated(string activationCode, string advisorflag)
+        {
+            LoginRespInfo resp = Activate(activationCode, advisorflag);
+
+            Assert.Equal("S", resp.Status);
+            Assert.Equal("Kiran Rao Finance", resp.IFAName);
+            Assert.Equal(default, resp.ModiOn);
+        }
+
         [Fact]
         public void CorporateActivationByIFAID()
         {

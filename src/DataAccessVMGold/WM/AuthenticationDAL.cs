@@ -227,7 +227,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.WM
                                 }
                             }
                         }
-                        DateTime strLastmodionServer = Convert.ToDateTime(dtIFADetails.Rows[0]["ModiOn"]);
+                        DateTime strLastmodionServer = objLoginResp.ModiOn;
                         DateTime strLastmodionLocal = loginReqInfo.Modiondate;
                         if (dtIFADetails.Rows[0]["ThemeType"] != null && dtIFADetails.Rows[0]["ThemeType"] != DBNull.Value)
                         {
@@ -607,7 +607,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.WM
                             }
 
                         }
-                        DateTime strLastmodionServer = Convert.ToDateTime(dtIFADetails.Rows[0]["ModiOn"]);
+                        DateTime strLastmodionServer = objLoginResp.ModiOn;
                         DateTime strLastmodionLocal = loginReqInfo.Modiondate;
                         ErrorLogging("ThemeType :=>" + Convert.ToString(dtIFADetails.Rows[0]["ThemeType"]));
                         if (dtIFADetails.Rows[0]["ThemeType"] != null && dtIFADetails.Rows[0]["ThemeType"] != DBNull.Value)
