@@ -1433,7 +1433,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.WM
             DataLib dataLib = null;
             IDbDataParameter[] arrParams = null;
             string strCallSP = System.Configuration.ConfigurationManager.AppSettings["DBObjectOwner"] + ".spWEValidateLogin";
-            DataTable dt = null, dtSporderabledetails = null;            
+            DataTable dt = null, dtSupportDetails = null;            
             string dbName = "";            
             LoginRespInfo objLoginRespInfo = null;            
             string[] custom = null;
@@ -1490,18 +1490,18 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.WM
                 if (arrParams[2].Value != DBNull.Value || arrParams[2].Value.ToString()!="")
                 {
 
-                    dtSporderabledetails = GetSupportDetailByGroupID(Convert.ToInt32(arrParams[2].Value), dbName, ifaID,loginReqInfo.IFADetails);                    
+                    dtSupportDetails = GetSupportDetailByGroupID(Convert.ToInt32(arrParams[2].Value), dbName, ifaID,loginReqInfo.IFADetails);                    
                 }
 
 
-                if (dtSporderabledetails != null)
+                if (dtSupportDetails != null)
                 {
-                    if (dtSporderabledetails.Rows.Count > 0)
+                    if (dtSupportDetails.Rows.Count > 0)
                     {
-                        AdvisorName = dtSporderabledetails.Rows[0]["AdvisorName"].ToString();
-                        RMName = dtSporderabledetails.Rows[0]["RMName"].ToString();
-                        objLoginRespInfo.RMMobile = dtSporderabledetails.Rows[0]["MobileNo"].ToString();
-                        objLoginRespInfo.RMEmail = dtSporderabledetails.Rows[0]["EmailID"].ToString();
+                        AdvisorName = dtSupportDetails.Rows[0]["AdvisorName"].ToString();
+                        RMName = dtSupportDetails.Rows[0]["RMName"].ToString();
+                        objLoginRespInfo.RMMobile = dtSupportDetails.Rows[0]["MobileNo"].ToString();
+                        objLoginRespInfo.RMEmail = dtSupportDetails.Rows[0]["EmailID"].ToString();
 
                        if (RMName == "")
                         {
