@@ -110,7 +110,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.WM
                         {
                             objLoginResp.IsInsurance = Convert.ToBoolean(dtIFADetails.Rows[0]["IsInsu"].ToString());
                         }
-                        SerializeObject(loginReqInfo, "ActivateUser_IsInsurance", Convert.ToString("true"));
+                        SerializeObject(loginReqInfo, "ActivateUser_IsInsurance", "true");
                         if (dtIFADetails.Rows[0]["ThemeType"] != null && dtIFADetails.Rows[0]["ThemeType"] != DBNull.Value)
                         {
                             objLoginResp.ThemeType = dtIFADetails.Rows[0]["ThemeType"].ToString();
@@ -205,7 +205,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.WM
                             if (dslicinfo.Tables[2].Rows[0]["SubscriptionExpiry"] != null && dslicinfo.Tables[2].Rows[0]["SubscriptionExpiry"] != DBNull.Value)
                             {
                                 DateTime d = Convert.ToDateTime(dslicinfo.Tables[2].Rows[0]["SubscriptionExpiry"].ToString()).AddDays(Convert.ToInt32(dslicinfo.Tables[2].Rows[0]["SubscriptionGraceDays"].ToString()));
-                                objLoginResp.SubscriptionDetails = Convert.ToDateTime(d);
+                                objLoginResp.SubscriptionDetails = d;
                                 if(dtIFADetails.Rows[0]["IFAID"].ToString()=="187")
                                 {
                                     Log("Subscription Date for IFAID 187" + objLoginResp.SubscriptionDetails.ToString());
@@ -582,7 +582,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.WM
                             if (dslicinfo.Tables[2].Rows[0]["SubscriptionExpiry"] != null && dslicinfo.Tables[2].Rows[0]["SubscriptionExpiry"] != DBNull.Value)
                             {
                                 DateTime d = Convert.ToDateTime(dslicinfo.Tables[2].Rows[0]["SubscriptionExpiry"].ToString()).AddDays(Convert.ToInt32(dslicinfo.Tables[2].Rows[0]["SubscriptionGraceDays"].ToString()));
-                                objLoginResp.SubscriptionDetails = Convert.ToDateTime(d);
+                                objLoginResp.SubscriptionDetails = d;
                                 if(dtIFADetails.Rows[0]["IFAID"].ToString()=="187")
                                 {
                                     Log("Subscription Date details for IFAID 187" + objLoginResp.SubscriptionDetails.ToString());
@@ -815,7 +815,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.WM
             }
             catch (Exception ex)
             {
-                ErrorLogging("Error in AuthenticateUser DAL" + ex.Message.ToString() + ex.StackTrace);
+                ErrorLogging("Error in AuthenticateUser DAL" + ex.Message + ex.StackTrace);
                 throw ex;
             }
             finally
@@ -1348,7 +1348,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.WM
                     objLoginRespInfo.ResponseError = "Invalid Customer Details";
                 }
 
-                ErrorLogging("Android Version :=>" + Convert.ToString(objLoginRespInfo.AndroidVersionNo) + "IOS Version :=>" + Convert.ToString(objLoginRespInfo.IOSVersionNo));
+                ErrorLogging("Android Version :=>" + objLoginRespInfo.AndroidVersionNo + "IOS Version :=>" + objLoginRespInfo.IOSVersionNo);
                 return objLoginRespInfo;
 
 
@@ -1527,7 +1527,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.WM
             }
             catch(Exception ex)
             {
-                ErrorLogging("Exception :" + ex.Message.ToString()+ex.StackTrace );
+                ErrorLogging("Exception :" + ex.Message+ex.StackTrace );
                 throw ex;
             }
             finally
@@ -1654,7 +1654,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.WM
                 
                 arrParams[0] = new System.Data.SqlClient.SqlParameter("@Ifaid", SqlDbType.VarChar, 100);
                 arrParams[0].Value = ifaid;
-                ErrorLogging("GetLicenseDetails Exception IFAID :=>" + Convert.ToString(ifaid));
+                ErrorLogging("GetLicenseDetails Exception IFAID :=>" + ifaid);
                 dataLib = new DataLib(System.Configuration.ConfigurationManager.AppSettings["DBSourceKey"], System.Configuration.ConfigurationManager.AppSettings["ConfigFilePath"]);
 
                 ds = dataLib.ExecuteDataset(CommandType.StoredProcedure, strCallSP, arrParams);
@@ -1687,7 +1687,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.WM
             DataTable dt = null;
             try
             {
-                ErrorLogging(" GetIFAHomepage Started  SP Name:=>" + Convert.ToString(strCallSP) + "@theme_id :=>" + Convert.ToString(ThemeType) + "@wid_id :=>" + Convert.ToString(WidID) + "@Cal_id" + Convert.ToString(ToolsCal));
+                ErrorLogging(" GetIFAHomepage Started  SP Name:=>" + strCallSP + "@theme_id :=>" + ThemeType + "@wid_id :=>" + WidID + "@Cal_id" + ToolsCal);
                 arrParams = new IDbDataParameter[3];
 
                 arrParams[0] = new System.Data.SqlClient.SqlParameter("@theme_id", SqlDbType.Int);
